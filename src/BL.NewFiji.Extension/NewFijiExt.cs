@@ -35,7 +35,7 @@ namespace BL.NewFiji.Extension
         /// <param name="doc"></param>
         private void PrepackFrequencyTable(IDLDocument doc)
         {
-            IRecSet set = doc.Root.GetSet("/root/FR/Frequencies/Frequency") as IRecSet;
+            IRecSet set = doc.Root.GetSet("/root/FR/Frequencies/Frequency");
             //频率表上代表repeater enable 的控件有两个
             //1.dynamicSetting这个控件是手动的
             //2.repater enable 这个控件是自动的
@@ -110,7 +110,7 @@ namespace BL.NewFiji.Extension
                 (doc.Root.GetField("/root/DY/DynamicSetting/enClsRepeater") as IBoolField).Value = true;
 
                 //set rxFreq while the repeater is enable
-                IRecSet channelSet = doc.Root.GetSet("/root/CH/Channels/Channel") as IRecSet;
+                IRecSet channelSet = doc.Root.GetSet("/root/CH/Channels/Channel");
                 //set rxFreq
                 for (int i = 0; i < maxDynNumOfChannels; i++)
                 {
